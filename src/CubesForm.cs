@@ -215,7 +215,7 @@ namespace DiamondCubes
 									   EGL10.GreenSize, 6,
 									   EGL10.BlueSize, 5,
 									   EGL10.DepthSize, 16,
-									   EGL10.SampleBuffers.GetHashCode(), 4,
+									   EGL10.SampleBuffers.GetHashCode(), 1,
 									   EGL10.Surfacetype, (int)EGL10.PBitBit | (int)EGL10.WindowBit,
 									   EGL10.None, EGL10.None };
 			int num_configs;
