@@ -107,6 +107,7 @@ namespace DiamondCubes
 			// 
 			this.soundMenuItem.Checked = true;
 			this.soundMenuItem.Text = "Sound Enabled";
+			this.soundMenuItem.Click += new System.EventHandler(this.soundMenuItem_Click);
 			// 
 			// menuItem4
 			// 
@@ -581,6 +582,11 @@ namespace DiamondCubes
 			if (dices5Menu.Checked) ResetGame(5);
 		}
 
+		private void soundMenuItem_Click(object sender, System.EventArgs e)
+		{
+			soundMenuItem.Checked = !soundMenuItem.Checked;
+		}
+
 		private void exitMenuItem_Click(object sender, System.EventArgs e)
 		{
 			if( MessageBox.Show("Would you like to quit the game?",
@@ -644,7 +650,7 @@ namespace DiamondCubes
 			}
 			
 			// make noise
-			if (isSpeed) makeNoise();
+			if (isSpeed && soundMenuItem.Checked) makeNoise();
 		}
 
 		private void makeNoise()
@@ -653,6 +659,7 @@ namespace DiamondCubes
 			System.Reflection.Assembly assembly = type.Assembly;
 			System.IO.Stream stream = assembly.GetManifestResourceStream(type.Namespace + ".dice.wav");
 			System.Media.SoundPlayer sndPlayer = new System.Media.SoundPlayer(stream);
+			sndPlayer.Load();
 			sndPlayer.Play();
 			stream.Close();
 

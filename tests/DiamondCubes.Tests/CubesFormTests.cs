@@ -77,6 +77,24 @@ namespace DiamondCubes.Tests
 		}
 
 		[Fact]
+		public void RattlePlaysOnlyWhileADieIsFastAndSoundIsEnabled()
+		{
+			Call("soundTimer_Tick");
+			Assert.False(Field<bool>("noiseInProgress"));
+
+			Dices[0].Speed = new Vector3f(1, 0, 0);
+			Call("soundTimer_Tick");
+			Assert.True(Field<bool>("noiseInProgress"));
+			Assert.InRange(Field<Timer>("soundTimer").Interval, 400, 699);
+
+			MenuItem sound = Field<MenuItem>("soundMenuItem");
+			sound.PerformClick();
+			Assert.False(sound.Checked);
+			Call("soundTimer_Tick");
+			Assert.False(Field<bool>("noiseInProgress"));
+		}
+
+		[Fact]
 		public void ClosingReleasesTheEglSurfaceContextAndDisplay()
 		{
 			form.Close();
