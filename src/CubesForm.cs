@@ -497,7 +497,11 @@ namespace DiamondCubes
 		private void DestroySensors()
 		{
 			myGSensor.Dispose();
-			myNavSensor.Dispose();
+			// A failed texture load closes the form before InitializeSensors has run.
+			if (myNavSensor != null)
+			{
+				myNavSensor.Dispose();
+			}
 		}
 	
 		protected override void OnClosing(System.ComponentModel.CancelEventArgs e)

@@ -6,7 +6,12 @@ namespace DiamondCubes
 	{
 		static void Main()
 		{
-			Application.Run(new CubesForm());
+			CubesForm form = new CubesForm();
+			// A form that closed itself while starting (its textures failed) is not run.
+			if (!form.IsDisposed)
+			{
+				Application.Run(form);
+			}
 		}
 	}
 }

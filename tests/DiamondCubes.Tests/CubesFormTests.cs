@@ -102,6 +102,12 @@ namespace DiamondCubes.Tests
 			Assert.True(form.IsDisposed);
 			// Once terminated, the display no longer knows the surface.
 			Assert.False(egl.DestroySurface(Field<EGLDisplay>("myDisplay"), Field<EGLSurface>("mySurface")));
+
+			// A failed texture load closes the form before InitializeSensors has run.
+			CubesForm failed = new CubesForm();
+			typeof(CubesForm).GetField("myNavSensor", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(failed, null);
+			failed.Close();
+			Assert.True(failed.IsDisposed);
 		}
 	}
 }
