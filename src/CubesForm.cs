@@ -216,8 +216,8 @@ namespace DiamondCubes
 									   EGL10.GreenSize, 6,
 									   EGL10.BlueSize, 5,
 									   EGL10.DepthSize, 16,
-									   EGL10.SampleBuffers.GetHashCode(), 1,
-									   EGL10.Surfacetype, (int)EGL10.PBitBit | (int)EGL10.WindowBit,
+									   EGL10.SampleBuffers, 1,
+									   EGL10.SurfaceType, EGL10.PbufferBit | EGL10.WindowBit,
 									   EGL10.None, EGL10.None };
 			int num_configs;
 			

@@ -31,8 +31,8 @@ namespace OpenGLES
 		public const int BlueSize = 0x3022;
 		public const int DepthSize = 0x3025;
 		public const int SampleBuffers = 0x3032;
-		public const int Surfacetype = 0x3033;
-		public const int PBitBit = 0x0001;
+		public const int SurfaceType = 0x3033;
+		public const int PbufferBit = 0x0001;
 		public const int WindowBit = 0x0004;
 		public const int None = 0x3038;
 	}
