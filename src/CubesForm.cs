@@ -270,8 +270,7 @@ namespace DiamondCubes
 
 		private void ResizeGLScene()
 		{
-			Rectangle myClientRectangle = ClientRectangle;
-			gl.Viewport(myClientRectangle.Left, ClientRectangle.Top, ClientRectangle.Width, ClientRectangle.Height);
+			gl.Viewport(ClientRectangle.Left, ClientRectangle.Top, ClientRectangle.Width, ClientRectangle.Height);
 		
 			gl.MatrixMode(GL.GL_PROJECTION);
 			gl.LoadIdentity();
@@ -288,7 +287,7 @@ namespace DiamondCubes
 
 			// Half the vertical field of view in radians. For fovy 50, tan 25 degrees is about
 			// 0.466, so the top edge is about 0.047 at zNear 0.1.
-			float yTopBottom = zNear * (float)Math.Tan(fovy * 3.1415963f / 360.0);
+			float yTopBottom = zNear * (float)Math.Tan(fovy * Math.PI / 360.0);
 			Top = yTopBottom;
 			Bottom = -yTopBottom;
 			// Width follows the window aspect so the dice are not stretched.
@@ -333,9 +332,7 @@ namespace DiamondCubes
 
 		private void DrawGLScene()
 		{
-			int current = Environment.TickCount;
-			float elapsed = (float)(current - lastRender) / 1000.0f;
-			lastRender = current;
+			lastRender = Environment.TickCount;
 			gl.Clear(GL.GL_COLOR_BUFFER_BIT | GL.GL_DEPTH_BUFFER_BIT);
 			
 			// reset modelview
