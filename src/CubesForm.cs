@@ -449,23 +449,18 @@ namespace DiamondCubes
 
 							// The dice swap their speed components along n and each keeps its own
 							// component along ot, as in an elastic hit between equal masses.
-							float ivn = n.DotProduct(dices[j].Speed);
-							float ivt = ot.DotProduct(dices[j].Speed);
-							float jvn = n.DotProduct(dices[i].Speed);
-							float jvt = ot.DotProduct(dices[i].Speed);
+							float jvn = n.DotProduct(dices[j].Speed);
+							float jvt = ot.DotProduct(dices[j].Speed);
+							float ivn = n.DotProduct(dices[i].Speed);
+							float ivt = ot.DotProduct(dices[i].Speed);
 
-							float nivt = ivt;
-							float njvt = jvt;
-							float nivn = jvn;
-							float njvn = ivn;
+							Vector3f newJvn = n.Scale(ivn);
+							Vector3f newJvt = ot.Scale(jvt);
+							Vector3f newIvn = n.Scale(jvn);
+							Vector3f newIvt = ot.Scale(ivt);
 
-							Vector3f newIjvn = n.Scale(nivn);
-							Vector3f newIjvt = ot.Scale(nivt);
-							Vector3f newJjvn = n.Scale(njvn);
-							Vector3f newJjvt = ot.Scale(njvt);
-
-							dices[j].Speed = newIjvn+newIjvt;
-							dices[i].Speed = newJjvn+newJjvt;
+							dices[j].Speed = newJvn+newJvt;
+							dices[i].Speed = newIvn+newIvt;
 
 							// FX - to avoid situation when both have the same speed - add small offset to X axis
 							if (dices[j].Speed.X == dices[i].Speed.X)
