@@ -14,7 +14,7 @@ namespace DiamondCubes
 		public float YRotation;
 		public float ZRotation;
 
-		// Kept as given: the form fills the array with textures after the dice are made.
+		// The form's own array, which it fills with textures after the dice are made.
 		private BitmapTexture[] faces;
 
 		// Four corners a face, as a triangle strip seen from outside: bottom left, bottom right,
