@@ -26,8 +26,6 @@ namespace DiamondCubes
 
 		Random rnd = new Random();
 
-		private int lastRender;
-
 		float[] bgColor = new float[] { 0.1f, 0.9f, 0.9f, 0.2f };
 
 		private System.Windows.Forms.MainMenu mainMenu1;
@@ -178,8 +176,6 @@ namespace DiamondCubes
 			
 			InitializeSensors();
 			ResizeGLScene();
-			
-			lastRender = System.Environment.TickCount;
 		}
 
 		private void ResetGame(int numberOfDices)
@@ -332,7 +328,6 @@ namespace DiamondCubes
 
 		private void DrawGLScene()
 		{
-			lastRender = Environment.TickCount;
 			gl.Clear(GL.GL_COLOR_BUFFER_BIT | GL.GL_DEPTH_BUFFER_BIT);
 			
 			// reset modelview
